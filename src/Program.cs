@@ -6,6 +6,11 @@ using System.Text.Json.Serialization;
 [JsonSourceGenerationOptions(WriteIndented = false)]
 internal partial class ProbeJsonContext : JsonSerializerContext;
 
+[JsonSerializable(typeof(Program.ProbeOutput))]
+[JsonSerializable(typeof(Program.ErrorOutput))]
+[JsonSourceGenerationOptions(WriteIndented = true)]
+internal partial class PrettyProbeJsonContext : JsonSerializerContext;
+
 internal static class Program
 {
     private static int Main()
